@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace BeastBreaker.Shared
+{
+    public class BattleData
+    {
+        public StatTracking.StatData[] stats;
+    }
+}
