@@ -1,5 +1,4 @@
 using BeastBreaker.Data;
-using BeastBreaker.Logic;
 using BeastBreaker.Resources;
 using BeastBreaker.Shared;
 using BeastBreaker.Shared.StatTracking;

@@ -1,0 +1,6 @@
+namespace BeastBreaker.Data
+{
+    public class ConsumableData
+    {
+    }
+}
