@@ -25,13 +25,12 @@ namespace UnityEngine
         }
 
         // Clones a one-object prefab; fields that point at the original's components point at the clone's own.
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
+        public static GameObject Instantiate(GameObject original, Transform parent)
         {
-            var source = original as GameObject ?? ((Component)(object)original).gameObject;
-            var copy = new GameObject(source.name);
+            var copy = new GameObject(original.name);
             copy.components.Clear();
             var clones = new Dictionary<object, object>();
-            foreach (var component in source.components)
+            foreach (var component in original.components)
             {
                 clones[component] = copy.Add((Component)component.MemberwiseClone());
             }
@@ -47,8 +46,8 @@ namespace UnityEngine
                 }
             }
             copy.transform.parent = parent;
-            copy.SetActive(source.activeSelf);
-            return original is GameObject ? (T)(object)copy : (T)clones[original];
+            copy.SetActive(original.activeSelf);
+            return copy;
         }
 
         public static bool operator ==(Object a, Object b)
