@@ -113,9 +113,9 @@ namespace UnityEngine
         // Calls the method of that name, private or public, on each of the object's behaviours.
         public void SendMessage(string methodName)
         {
+            var flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DoNotWrapExceptions;
             foreach (var component in components.ToArray())
             {
-                var flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DoNotWrapExceptions;
                 component.GetType().GetMethod(methodName, flags, null, Type.EmptyTypes, null)?.Invoke(component, null);
             }
         }
