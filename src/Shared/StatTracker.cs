@@ -81,9 +81,9 @@ namespace BeastBreaker.Shared.StatTracking
 
         public StatData GetStat(T id)
         {
-            StatData stateData;
-            if (!stats.TryGetValue(id, out stateData)) return null;
-            return stateData;
+            StatData statData;
+            if (!stats.TryGetValue(id, out statData)) return null;
+            return statData;
         }
     }
 }
