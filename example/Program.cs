@@ -20,7 +20,7 @@ using UnityEngine.UI;
 
 SceneManager.LoadScene("BeastFight");
 
-// J4 + J3: the beast's stats and its panel.
+// The beast's stats and its panel.
 var identity = new BeastIdentity { baseStr = 4, baseDef = 3, baseAgg = 2, strPerLevel = 1.5f, defPerLevel = 0.5f, aggPerLevel = 0.25f };
 var stats = new BeastStats(identity, 3);
 stats.modifiers.Add(new BeastModifier { type = BeastModifier.Type.StrongVsCondition, conditionType = BeastConditionType.Anger });
@@ -48,7 +48,7 @@ ShowPanel("RevealModifier(0)");
 panel.RevealAll();
 ShowPanel("RevealAll");
 
-// J5: the choice dialog.
+// The choice dialog.
 var dialog = New<ChoiceViewController>();
 dialog.titleLabel = New<TMP_Text>();
 var choicePrefab = new GameObject("Choice");
@@ -64,26 +64,26 @@ var choosing = dialog.ResolveChoices("The beast stirs", new[]
     new Choice("Use a crystal", () => picked = "Use a crystal", false),
 });
 var views = dialog.choicePool.GetAll<ChoiceView>();
-Console.WriteLine($"J5 choices: {dialog.titleLabel.text}: " + string.Join(", ", views.Select(v => $"{v.text.text} (clickable {v.button.interactable})")));
+Console.WriteLine($"Choice dialog, choices: {dialog.titleLabel.text}: " + string.Join(", ", views.Select(v => $"{v.text.text} (clickable {v.button.interactable})")));
 views[0].OnClick();
 await choosing;
-Console.WriteLine($"J5 clicked the first: callback ran for {picked}, task completed {choosing.IsCompletedSuccessfully}, dialog shown {dialog.gameObject.activeSelf}");
+Console.WriteLine($"Choice dialog, clicked the first: callback ran for {picked}, task completed {choosing.IsCompletedSuccessfully}, dialog shown {dialog.gameObject.activeSelf}");
 
-// J6: the tap-to-dismiss popup.
+// The tap-to-dismiss popup.
 var popup = New<Popup>();
 popup.textField = popup.gameObject.AddComponent<TextMeshPro>();
 var popupPanel = new GameObject("PopupPanel");
 popup.gameObjects = new List<GameObject> { popupPanel };
 popup.gameObject.SendMessage("Awake");
-Console.WriteLine($"J6 after Awake: Popup.I set {Popup.I == popup}, shown {popupPanel.activeSelf}");
+Console.WriteLine($"Popup, after Awake: Popup.I set {Popup.I == popup}, shown {popupPanel.activeSelf}");
 popup.ShowPopup("The beast has spotted you!");
-Console.WriteLine($"J6 after ShowPopup: \"{popup.textField.text}\", shown {popupPanel.activeSelf}");
+Console.WriteLine($"Popup, after ShowPopup: \"{popup.textField.text}\", shown {popupPanel.activeSelf}");
 popup.gameObject.SendMessage("Update");
-Console.WriteLine($"J6 after an Update with no tap: shown {popupPanel.activeSelf}");
+Console.WriteLine($"Popup, after an Update with no tap: shown {popupPanel.activeSelf}");
 Input.PressFor(new Vector3(640, 360, 0), () => popup.gameObject.SendMessage("Update"));
-Console.WriteLine($"J6 after an Update with a tap: shown {popupPanel.activeSelf}");
+Console.WriteLine($"Popup, after an Update with a tap: shown {popupPanel.activeSelf}");
 
-// J2: the hover popup.
+// The hover popup.
 var canvas = New<Transform>();
 canvas.position = new Vector3(100, 100, 0);
 var point = New<Transform>();
@@ -96,15 +96,15 @@ var hover = hoverObject.AddComponent<HoverPopup>();
 hover.attachDirection = HoverPopup.AttachDirection.RightSide;
 hover.AttachTo(point);
 hover.OnPointerEnter(new PointerEventData());
-Console.WriteLine($"J2 attached RightSide and summoned: at {hoverRect.anchoredPosition}");
+Console.WriteLine($"Hover popup, attached RightSide and summoned: at {hoverRect.anchoredPosition}");
 point.position = new Vector3(400, 250, 0);
 hoverObject.SendMessage("Update");
-Console.WriteLine($"J2 point moved, Update: at {hoverRect.anchoredPosition}");
+Console.WriteLine($"Hover popup, point moved, Update: at {hoverRect.anchoredPosition}");
 hover.OnPointerExit(new PointerEventData());
 hoverObject.SendMessage("Update");
-Console.WriteLine($"J2 dismissed, Update: destroyed {hover == null}");
+Console.WriteLine($"Hover popup, dismissed, Update: destroyed {hover == null}");
 
-// J7: the shader camera.
+// The shader camera.
 Screen.width = 1280;
 Screen.height = 720;
 var mainCamera = New<Camera>();
@@ -117,12 +117,12 @@ var surface = New<Renderer>();
 surface.gameObject.AddComponent<ShaderCamMaterial>();
 surface.gameObject.SendMessage("OnEnable");
 var texture = ShaderCam.I.renderTex;
-Console.WriteLine($"J7 render texture {texture.width}x{texture.height}, depth {texture.depth}; renderer's RenderTex is it: {surface.propertyBlock.GetTexture("RenderTex") == texture}");
+Console.WriteLine($"Shader camera, render texture {texture.width}x{texture.height}, depth {texture.depth}; renderer's RenderTex is it: {surface.propertyBlock.GetTexture("RenderTex") == texture}");
 mainCamera.fieldOfView = 45;
 shaderCamObject.SendMessage("Update");
-Console.WriteLine($"J7 parent field of view 45, Update: shader camera's {ShaderCam.I.cam.fieldOfView}");
+Console.WriteLine($"Shader camera, parent field of view 45, Update: shader camera's {ShaderCam.I.cam.fieldOfView}");
 
-// J8: the fight's stats, handed on in BattleData.
+// The fight's stats, handed on in BattleData.
 var tracker = new StatTracker<BattleStatId>();
 tracker.RegisterStat(BattleStatId.TurnsPlayed, "Turns played", 0.01f);
 tracker.RegisterStat(BattleStatId.CoresDestroyed, "Cores destroyed", 0.1f);
@@ -133,17 +133,17 @@ tracker.ModifyStat(BattleStatId.PickupsCollected, 5);
 var battle = new BattleData { stats = tracker.allStats.ToArray() };
 foreach (var stat in battle.stats)
 {
-    Console.WriteLine($"J8 {stat.name}: {stat.amount}, {stat.CalculatePercentage():P0}, renown {stat.CalculateRenown(250)} of 250");
+    Console.WriteLine($"Stat, {stat.name}: {stat.amount}, {stat.CalculatePercentage():P0}, renown {stat.CalculateRenown(250)} of 250");
 }
 
-// J1: the fight-over screen.
+// The fight-over screen.
 var fightOver = New<FightOverViewController>();
 fightOver.endText = New<TMP_Text>();
 fightOver.restartButton = New<Button>();
 fightOver.gameObject.SendMessage("Awake");
 fightOver.EndFight(EndCondition.BeastDefeated);
-Console.WriteLine($"J1 EndFight(BeastDefeated): shown {fightOver.gameObject.activeSelf}, \"{fightOver.endText.text}\"");
-SceneManager.sceneLoaded += scene => Console.WriteLine($"J1 restart clicked: scene {scene.name} loaded again");
+Console.WriteLine($"Fight over, EndFight(BeastDefeated): shown {fightOver.gameObject.activeSelf}, \"{fightOver.endText.text}\"");
+SceneManager.sceneLoaded += scene => Console.WriteLine($"Fight over, restart clicked: scene {scene.name} loaded again");
 fightOver.restartButton.onClick.Invoke();
 
 static T New<T>() where T : Component, new()
@@ -174,5 +174,5 @@ void ShowPanel(string step)
 {
     var element = panel.elementView;
     var modifiers = panel.modifierPool.GetAll<BeastModifierView>().Select(m => m.textField.text);
-    Console.WriteLine($"J3 {step}: {panel.nameField.text}, {element.nameField.text} ({element.icon.sprite.name}, {element.banner.sprite.name}), level {panel.levelView.textField.text}, aggro {panel.aggView.textField.text}, strength {panel.strView.textField.text}, defense {panel.defView.textField.text}, modifiers [{string.Join(", ", modifiers)}]");
+    Console.WriteLine($"Stats panel, {step}: {panel.nameField.text}, {element.nameField.text} ({element.icon.sprite.name}, {element.banner.sprite.name}), level {panel.levelView.textField.text}, aggro {panel.aggView.textField.text}, strength {panel.strView.textField.text}, defense {panel.defView.textField.text}, modifiers [{string.Join(", ", modifiers)}]");
 }

@@ -21,7 +21,7 @@ using Object = UnityEngine.Object;
 using Side = BeastBreaker.UI.HoverPopup.AttachDirection;
 
 // One class, so that these run one at a time: the scripts share static state.
-public class JobTests
+public class BeastBreakerTests
 {
     static T New<T>() where T : Component, new()
     {
@@ -37,7 +37,7 @@ public class JobTests
         return pool;
     }
 
-    // J1
+    // The fight-over screen
     [Theory]
     [InlineData(EndCondition.AvatarDied, "You've been knocked out. You lose.")]
     [InlineData(EndCondition.BeastFlee, "The beast has RAMPAGED!. You lose.")]
@@ -75,7 +75,7 @@ public class JobTests
         return screen;
     }
 
-    // J2
+    // The hover popup
     [Theory]
     [InlineData(Side.Center, 200, 100)]
     [InlineData(Side.LeftSide, 240, 100)]
@@ -118,7 +118,7 @@ public class JobTests
         return hover;
     }
 
-    // J3
+    // The beast's stats panel
     [Fact]
     public void StatsPanelHidesThenRevealsEachPart()
     {
@@ -184,7 +184,7 @@ public class JobTests
             panel.levelView.textField.text, panel.aggView.textField.text, panel.strView.textField.text, panel.defView.textField.text, "[" + string.Join(", ", modifiers) + "]");
     }
 
-    // J4
+    // The beast's stats from its identity
     [Fact]
     public void BeastStatsGrowWithLevelFloored()
     {
@@ -193,7 +193,7 @@ public class JobTests
         Assert.Equal(new[] { 3, 8, 4, 2 }, new[] { stats.level.amount, stats.strength.amount, stats.defense.amount, stats.aggro.amount });
     }
 
-    // J5
+    // The choice dialog
     [Fact]
     public async Task ChoiceDialogRunsTheClickedChoiceAndHides()
     {
@@ -222,7 +222,7 @@ public class JobTests
         Object.Destroy(dialog.gameObject);
     }
 
-    // J6
+    // The tap-to-dismiss popup
     [Fact]
     public void PopupStaysUntilATap()
     {
@@ -241,7 +241,7 @@ public class JobTests
         Assert.False(shown.activeSelf);
     }
 
-    // J7
+    // The shader camera
     [Fact]
     public void ShaderCamRendersToTheMaterialAndFollowsTheParentCamera()
     {
@@ -276,7 +276,7 @@ public class JobTests
         return shaderCam;
     }
 
-    // J8
+    // Stat tracking
     [Fact]
     public void StatTrackerCountsAndPricesRegisteredStats()
     {
